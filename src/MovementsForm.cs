@@ -1,8 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.Data.SqlClient;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
+using ValroTo.Forms;
+using ValroTo.Models;
 
 public class MesItem
 {
@@ -235,4 +243,305 @@ public class ResumenMes
     public decimal Ingresos { get; set; }
     public decimal Egresos { get; set; }
     public decimal Balance { get; set; }
+}
+
+public class MovementsForm : Form
+{
+    private static readonly CultureInfo Cultura = new CultureInfo("es-MX");
+    private Panel pnlBotones;
+    private Panel pnlTotales;
+    private ComboBox cmbMes;
+    private Button btnNuevoIngreso;
+    private Button btnNuevoEgreso;
+    private Button btnEditar;
+    private Button btnEliminar;
+    private Button btnExportar;
+    private DataGridView dgvMovimientos;
+    private Label lblIngresos;
+    private Label lblEgresos;
+    private Label lblBalance;
+    private Label lblVersion;
+
+    public MovementsForm()
+    {
+        InitializeComponent();
+        lblVersion.Text = "Versión " + AppVersion.GetInstalledVersion();
+        DateTime mesActual = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+        for (int i = 0; i < 12; i++)
+        {
+            DateTime inicio = mesActual.AddMonths(-i);
+            cmbMes.Items.Add(new MesItem { InicioMes = inicio, Texto = inicio.ToString("MMMM yyyy", Cultura) });
+        }
+    }
+
+    private void MovementsForm_Load(object sender, EventArgs e)
+    {
+        // Elegir el mes carga la lista y los totales.
+        cmbMes.SelectedIndex = 0;
+    }
+
+    private DateTime MesSeleccionado => ((MesItem)cmbMes.SelectedItem).InicioMes;
+
+    private void CargarMes()
+    {
+        dgvMovimientos.DataSource = MovimientosService.GetMovimientosMes(MesSeleccionado);
+        dgvMovimientos.Columns["MovimientoId"].Visible = false;
+        dgvMovimientos.Columns["Fecha"].DefaultCellStyle.Format = "dd/MM/yyyy";
+        dgvMovimientos.Columns["Monto"].DefaultCellStyle.Format = "C2";
+        dgvMovimientos.Columns["Monto"].DefaultCellStyle.FormatProvider = Cultura;
+
+        ResumenMes resumen = MovimientosService.GetResumenMes(MesSeleccionado);
+        lblIngresos.Text = "Ingresos: " + resumen.Ingresos.ToString("C2", Cultura);
+        lblEgresos.Text = "Egresos: " + resumen.Egresos.ToString("C2", Cultura);
+        lblBalance.Text = "Balance: " + resumen.Balance.ToString("C2", Cultura);
+    }
+
+    private void AbrirFormulario(FormMovimiento frm)
+    {
+        using (frm)
+        {
+            if (frm.ShowDialog(this) == DialogResult.OK)
+                CargarMes();
+        }
+    }
+
+    private void cmbMes_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        CargarMes();
+    }
+
+    private void btnNuevoIngreso_Click(object sender, EventArgs e)
+    {
+        AbrirFormulario(new FormMovimiento(1));
+    }
+
+    private void btnNuevoEgreso_Click(object sender, EventArgs e)
+    {
+        AbrirFormulario(new FormMovimiento(2));
+    }
+
+    private void btnEditar_Click(object sender, EventArgs e)
+    {
+        if (dgvMovimientos.CurrentRow == null)
+        {
+            MessageBox.Show("Selecciona un movimiento.", "Editar", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            return;
+        }
+        Movimiento mov = MovimientosService.GetMovimientoById(Convert.ToInt32(dgvMovimientos.CurrentRow.Cells["MovimientoId"].Value));
+        if (mov == null)
+            CargarMes();
+        else
+            AbrirFormulario(new FormMovimiento(mov));
+    }
+
+    private void dgvMovimientos_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+    {
+        if (e.RowIndex >= 0)
+            btnEditar_Click(sender, e);
+    }
+
+    private void btnEliminar_Click(object sender, EventArgs e)
+    {
+        if (dgvMovimientos.SelectedRows.Count == 0)
+        {
+            MessageBox.Show("Selecciona al menos un movimiento.", "Eliminar", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            return;
+        }
+        if (MessageBox.Show("¿Eliminar " + dgvMovimientos.SelectedRows.Count + " movimiento(s)?", "Eliminar", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            return;
+        var ids = new List<int>();
+        foreach (DataGridViewRow fila in dgvMovimientos.SelectedRows)
+            ids.Add(Convert.ToInt32(fila.Cells["MovimientoId"].Value));
+        MovimientosService.DeleteMovimientosBatch(ids);
+        CargarMes();
+    }
+
+    private void btnExportar_Click(object sender, EventArgs e)
+    {
+        using (var dlg = new SaveFileDialog())
+        {
+            dlg.Filter = "Archivo CSV (*.csv)|*.csv";
+            dlg.FileName = "Movimientos_" + MesSeleccionado.ToString("yyyy-MM") + ".csv";
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+                return;
+            try
+            {
+                ExportarCsv(MovimientosService.GetMovimientosMesParaExportar(MesSeleccionado), dlg.FileName);
+                MessageBox.Show("Exportación completada.", "Exportar", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("No se pudo exportar el mes.\n\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Escribe la tabla como CSV en UTF-8: encabezado con los nombres de columna, fechas yyyy-MM-dd,
+    /// números con punto decimal, y entre comillas los campos con coma, comillas o salto de línea.
+    /// </summary>
+    public static void ExportarCsv(DataTable tabla, string ruta)
+    {
+        var lineas = new List<string> { string.Join(",", tabla.Columns.Cast<DataColumn>().Select(c => CampoCsv(c.ColumnName))) };
+        foreach (DataRow fila in tabla.Rows)
+            lineas.Add(string.Join(",", fila.ItemArray.Select(v => CampoCsv(v is DateTime fecha
+                ? fecha.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)
+                : Convert.ToString(v, CultureInfo.InvariantCulture)))));
+        File.WriteAllLines(ruta, lineas, new UTF8Encoding(true));
+    }
+
+    private static string CampoCsv(string texto)
+    {
+        if (texto.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+            return texto;
+        return "\"" + texto.Replace("\"", "\"\"") + "\"";
+    }
+
+    private void dgvMovimientos_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+    {
+        if (dgvMovimientos.Columns[e.ColumnIndex].Name == "Tipo" && e.Value is byte tipo)
+        {
+            e.Value = tipo == 1 ? "Ingreso" : "Egreso";
+            e.FormattingApplied = true;
+        }
+    }
+
+    private void InitializeComponent()
+    {
+        pnlBotones = new Panel();
+        pnlTotales = new Panel();
+        cmbMes = new ComboBox();
+        btnNuevoIngreso = new Button();
+        btnNuevoEgreso = new Button();
+        btnEditar = new Button();
+        btnEliminar = new Button();
+        btnExportar = new Button();
+        dgvMovimientos = new DataGridView();
+        lblIngresos = new Label();
+        lblEgresos = new Label();
+        lblBalance = new Label();
+        lblVersion = new Label();
+        ((ISupportInitialize)dgvMovimientos).BeginInit();
+        pnlBotones.SuspendLayout();
+        pnlTotales.SuspendLayout();
+        SuspendLayout();
+        // cmbMes
+        cmbMes.DropDownStyle = ComboBoxStyle.DropDownList;
+        cmbMes.Location = new Point(12, 14);
+        cmbMes.Name = "cmbMes";
+        cmbMes.Size = new Size(170, 28);
+        cmbMes.TabIndex = 0;
+        cmbMes.SelectedIndexChanged += cmbMes_SelectedIndexChanged;
+        // btnNuevoIngreso
+        btnNuevoIngreso.BackColor = Color.FromArgb(39, 174, 96);
+        btnNuevoIngreso.ForeColor = Color.White;
+        btnNuevoIngreso.Location = new Point(200, 10);
+        btnNuevoIngreso.Name = "btnNuevoIngreso";
+        btnNuevoIngreso.Size = new Size(130, 34);
+        btnNuevoIngreso.TabIndex = 1;
+        btnNuevoIngreso.Text = "Nuevo &Ingreso";
+        btnNuevoIngreso.UseVisualStyleBackColor = false;
+        btnNuevoIngreso.Click += btnNuevoIngreso_Click;
+        // btnNuevoEgreso
+        btnNuevoEgreso.BackColor = Color.FromArgb(192, 57, 43);
+        btnNuevoEgreso.ForeColor = Color.White;
+        btnNuevoEgreso.Location = new Point(336, 10);
+        btnNuevoEgreso.Name = "btnNuevoEgreso";
+        btnNuevoEgreso.Size = new Size(130, 34);
+        btnNuevoEgreso.TabIndex = 2;
+        btnNuevoEgreso.Text = "Nuevo E&greso";
+        btnNuevoEgreso.UseVisualStyleBackColor = false;
+        btnNuevoEgreso.Click += btnNuevoEgreso_Click;
+        // btnEditar
+        btnEditar.Location = new Point(472, 10);
+        btnEditar.Name = "btnEditar";
+        btnEditar.Size = new Size(90, 34);
+        btnEditar.TabIndex = 3;
+        btnEditar.Text = "&Editar";
+        btnEditar.Click += btnEditar_Click;
+        // btnEliminar
+        btnEliminar.Location = new Point(568, 10);
+        btnEliminar.Name = "btnEliminar";
+        btnEliminar.Size = new Size(90, 34);
+        btnEliminar.TabIndex = 4;
+        btnEliminar.Text = "E&liminar";
+        btnEliminar.Click += btnEliminar_Click;
+        // btnExportar
+        btnExportar.Location = new Point(664, 10);
+        btnExportar.Name = "btnExportar";
+        btnExportar.Size = new Size(90, 34);
+        btnExportar.TabIndex = 5;
+        btnExportar.Text = "E&xportar";
+        btnExportar.Click += btnExportar_Click;
+        // pnlBotones
+        pnlBotones.Controls.Add(cmbMes);
+        pnlBotones.Controls.Add(btnNuevoIngreso);
+        pnlBotones.Controls.Add(btnNuevoEgreso);
+        pnlBotones.Controls.Add(btnEditar);
+        pnlBotones.Controls.Add(btnEliminar);
+        pnlBotones.Controls.Add(btnExportar);
+        pnlBotones.Dock = DockStyle.Top;
+        pnlBotones.Name = "pnlBotones";
+        pnlBotones.Size = new Size(770, 54);
+        // dgvMovimientos
+        dgvMovimientos.AllowUserToAddRows = false;
+        dgvMovimientos.AllowUserToDeleteRows = false;
+        dgvMovimientos.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+        dgvMovimientos.BackgroundColor = Color.White;
+        dgvMovimientos.Dock = DockStyle.Fill;
+        dgvMovimientos.MultiSelect = true;
+        dgvMovimientos.Name = "dgvMovimientos";
+        dgvMovimientos.ReadOnly = true;
+        dgvMovimientos.RowHeadersVisible = false;
+        dgvMovimientos.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+        dgvMovimientos.TabIndex = 6;
+        dgvMovimientos.CellDoubleClick += dgvMovimientos_CellDoubleClick;
+        dgvMovimientos.CellFormatting += dgvMovimientos_CellFormatting;
+        // lblIngresos
+        lblIngresos.AutoSize = true;
+        lblIngresos.ForeColor = Color.FromArgb(39, 174, 96);
+        lblIngresos.Location = new Point(12, 12);
+        lblIngresos.Name = "lblIngresos";
+        // lblEgresos
+        lblEgresos.AutoSize = true;
+        lblEgresos.ForeColor = Color.FromArgb(192, 57, 43);
+        lblEgresos.Location = new Point(210, 12);
+        lblEgresos.Name = "lblEgresos";
+        // lblBalance
+        lblBalance.AutoSize = true;
+        lblBalance.Font = new Font("Segoe UI", 10F, FontStyle.Bold);
+        lblBalance.Location = new Point(408, 12);
+        lblBalance.Name = "lblBalance";
+        // lblVersion
+        lblVersion.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+        lblVersion.ForeColor = Color.FromArgb(127, 140, 141);
+        lblVersion.Location = new Point(630, 12);
+        lblVersion.Name = "lblVersion";
+        lblVersion.Size = new Size(128, 20);
+        lblVersion.TextAlign = ContentAlignment.TopRight;
+        // pnlTotales
+        pnlTotales.Controls.Add(lblIngresos);
+        pnlTotales.Controls.Add(lblEgresos);
+        pnlTotales.Controls.Add(lblBalance);
+        pnlTotales.Controls.Add(lblVersion);
+        pnlTotales.Dock = DockStyle.Bottom;
+        pnlTotales.Name = "pnlTotales";
+        pnlTotales.Size = new Size(770, 42);
+        // MovementsForm
+        BackColor = Color.White;
+        ClientSize = new Size(770, 520);
+        Controls.Add(dgvMovimientos);
+        Controls.Add(pnlTotales);
+        Controls.Add(pnlBotones);
+        Font = new Font("Segoe UI", 10F, FontStyle.Regular, GraphicsUnit.Point, 0);
+        Name = "MovementsForm";
+        StartPosition = FormStartPosition.CenterScreen;
+        Text = "ValroTo - Ingresos y egresos";
+        Load += MovementsForm_Load;
+        ((ISupportInitialize)dgvMovimientos).EndInit();
+        pnlBotones.ResumeLayout(false);
+        pnlTotales.ResumeLayout(false);
+        pnlTotales.PerformLayout();
+        ResumeLayout(false);
+    }
 }
