@@ -40,14 +40,15 @@ public static class DatabaseBootstrap
         if (!File.Exists(ldfSrc))
             throw new FileNotFoundException("No se encontró BalanceApp_log.ldf", ldfSrc);
 
-        // Copiar (quita "solo lectura" por si acaso)
-        File.SetAttributes(mdfSrc, FileAttributes.Normal);
-        File.SetAttributes(ldfSrc, FileAttributes.Normal);
-
+        // Copiar
         // overwrite is false, so if a file appears here between the checks and the copy, this
         // throws instead of replacing a live database.
         File.Copy(mdfSrc, mdfDest, overwrite: false);
         File.Copy(ldfSrc, ldfDest, overwrite: false);
+
+        // Quita "solo lectura" de las copias (las semillas instaladas pueden serlo y no se tocan)
+        File.SetAttributes(mdfDest, FileAttributes.Normal);
+        File.SetAttributes(ldfDest, FileAttributes.Normal);
     }
 }
 

@@ -45,6 +45,17 @@ namespace ValroTo.Tests
 
             Assert.Equal(File.ReadAllBytes(semilla), File.ReadAllBytes(mdf));
             Assert.True(File.Exists(Path.Combine(Carpeta, "BalanceApp_log.ldf")));
+
+            // Semilla instalada como solo lectura: no se toca y la copia queda escribible.
+            File.Delete(mdf);
+            File.SetAttributes(semilla, FileAttributes.ReadOnly);
+            try
+            {
+                DatabaseBootstrap.EnsureDatabase();
+                Assert.True(File.GetAttributes(semilla).HasFlag(FileAttributes.ReadOnly));
+                Assert.False(File.GetAttributes(mdf).HasFlag(FileAttributes.ReadOnly));
+            }
+            finally { File.SetAttributes(semilla, FileAttributes.Normal); }
         }
 
         [Fact]
