@@ -67,6 +67,7 @@ namespace ValroTo.Forms
                 cmbMetodo.SelectedItem = mov.Metodo;
             txtNota.Text = mov.Nota ?? "";
             lblTitulo.Text = _tipo == 1 ? "Editar Ingreso" : "Editar Egreso";
+            Text = lblTitulo.Text;
             btnGuardar.Text = "Actualizar";
         }
         private void FormMovimiento_Load(object sender, EventArgs e)
