@@ -23,11 +23,11 @@ namespace ValroTo.Forms
         private Button btnCancelar;
         private Panel pnlTitulo;
         private Panel pnlMonto;
-        private Label label1;
-        private Label label2;
-        private Label label3;
-        private Label label4;
-        private Label label5;
+        private Label lblMoneda;
+        private Label lblFecha;
+        private Label lblCategoria;
+        private Label lblMetodo;
+        private Label lblNota;
         private Color ColorIngreso = Color.FromArgb(39, 174, 96);
         private Color ColorEgreso = Color.FromArgb(192, 57, 43);
         public FormMovimiento(byte tipo)
@@ -200,11 +200,11 @@ namespace ValroTo.Forms
             btnCancelar = new Button();
             pnlTitulo = new Panel();
             pnlMonto = new Panel();
-            label1 = new Label();
-            label2 = new Label();
-            label3 = new Label();
-            label4 = new Label();
-            label5 = new Label();
+            lblMoneda = new Label();
+            lblFecha = new Label();
+            lblCategoria = new Label();
+            lblMetodo = new Label();
+            lblNota = new Label();
             pnlTitulo.SuspendLayout();
             SuspendLayout();
             // lblTitulo
@@ -301,51 +301,51 @@ namespace ValroTo.Forms
             pnlMonto.Name = "pnlMonto";
             pnlMonto.Size = new Size(361, 2);
             pnlMonto.TabIndex = 9;
-            // label1
-            label1.AutoSize = true;
-            label1.Font = new Font("Segoe UI", 24F, FontStyle.Regular, GraphicsUnit.Point, 0);
-            label1.ForeColor = Color.FromArgb(44, 62, 80);
-            label1.Location = new Point(29, 58);
-            label1.Name = "label1";
-            label1.Size = new Size(54, 65);
-            label1.TabIndex = 10;
-            label1.Text = "$";
-            // label2
-            label2.AutoSize = true;
-            label2.Font = new Font("Segoe UI", 10F);
-            label2.ForeColor = Color.FromArgb(127, 140, 141);
-            label2.Location = new Point(180, 130);
-            label2.Name = "label2";
-            label2.Size = new Size(71, 28);
-            label2.TabIndex = 10;
-            label2.Text = "FECHA";
-            // label3
-            label3.AutoSize = true;
-            label3.Font = new Font("Segoe UI", 10F);
-            label3.ForeColor = Color.FromArgb(127, 140, 141);
-            label3.Location = new Point(158, 208);
-            label3.Name = "label3";
-            label3.Size = new Size(115, 28);
-            label3.TabIndex = 11;
-            label3.Text = "CATEGORIA";
-            // label4
-            label4.AutoSize = true;
-            label4.Font = new Font("Segoe UI", 10F);
-            label4.ForeColor = Color.FromArgb(127, 140, 141);
-            label4.Location = new Point(126, 287);
-            label4.Name = "label4";
-            label4.Size = new Size(179, 28);
-            label4.TabIndex = 12;
-            label4.Text = "MÉTODO DE PAGO";
-            // label5
-            label5.AutoSize = true;
-            label5.Font = new Font("Segoe UI", 10F);
-            label5.ForeColor = Color.FromArgb(127, 140, 141);
-            label5.Location = new Point(112, 366);
-            label5.Name = "label5";
-            label5.Size = new Size(206, 28);
-            label5.TabIndex = 13;
-            label5.Text = "NOTA DE REFERENCIA";
+            // lblMoneda
+            lblMoneda.AutoSize = true;
+            lblMoneda.Font = new Font("Segoe UI", 24F, FontStyle.Regular, GraphicsUnit.Point, 0);
+            lblMoneda.ForeColor = Color.FromArgb(44, 62, 80);
+            lblMoneda.Location = new Point(29, 58);
+            lblMoneda.Name = "lblMoneda";
+            lblMoneda.Size = new Size(54, 65);
+            lblMoneda.TabIndex = 10;
+            lblMoneda.Text = "$";
+            // lblFecha
+            lblFecha.AutoSize = true;
+            lblFecha.Font = new Font("Segoe UI", 10F);
+            lblFecha.ForeColor = Color.FromArgb(127, 140, 141);
+            lblFecha.Location = new Point(180, 130);
+            lblFecha.Name = "lblFecha";
+            lblFecha.Size = new Size(71, 28);
+            lblFecha.TabIndex = 10;
+            lblFecha.Text = "FECHA";
+            // lblCategoria
+            lblCategoria.AutoSize = true;
+            lblCategoria.Font = new Font("Segoe UI", 10F);
+            lblCategoria.ForeColor = Color.FromArgb(127, 140, 141);
+            lblCategoria.Location = new Point(158, 208);
+            lblCategoria.Name = "lblCategoria";
+            lblCategoria.Size = new Size(115, 28);
+            lblCategoria.TabIndex = 11;
+            lblCategoria.Text = "CATEGORIA";
+            // lblMetodo
+            lblMetodo.AutoSize = true;
+            lblMetodo.Font = new Font("Segoe UI", 10F);
+            lblMetodo.ForeColor = Color.FromArgb(127, 140, 141);
+            lblMetodo.Location = new Point(126, 287);
+            lblMetodo.Name = "lblMetodo";
+            lblMetodo.Size = new Size(179, 28);
+            lblMetodo.TabIndex = 12;
+            lblMetodo.Text = "MÉTODO DE PAGO";
+            // lblNota
+            lblNota.AutoSize = true;
+            lblNota.Font = new Font("Segoe UI", 10F);
+            lblNota.ForeColor = Color.FromArgb(127, 140, 141);
+            lblNota.Location = new Point(112, 366);
+            lblNota.Name = "lblNota";
+            lblNota.Size = new Size(206, 28);
+            lblNota.TabIndex = 13;
+            lblNota.Text = "NOTA DE REFERENCIA";
             // FormMovimiento
             AcceptButton = btnGuardar;
             AutoScaleDimensions = new SizeF(10F, 20F);
@@ -354,12 +354,12 @@ namespace ValroTo.Forms
             CancelButton = btnCancelar;
             ClientSize = new Size(453, 523);
             Controls.Add(pnlMonto);
-            Controls.Add(label1);
-            Controls.Add(label5);
+            Controls.Add(lblMoneda);
+            Controls.Add(lblNota);
             Controls.Add(txtMonto);
-            Controls.Add(label4);
-            Controls.Add(label3);
-            Controls.Add(label2);
+            Controls.Add(lblMetodo);
+            Controls.Add(lblCategoria);
+            Controls.Add(lblFecha);
             Controls.Add(pnlTitulo);
             Controls.Add(btnCancelar);
             Controls.Add(btnGuardar);
